@@ -75,14 +75,13 @@ namespace Secure
 
         /// <summary>
         /// Looks for the exact decrypted line "section_strKey=0" or "section_strKey=1", e.g.
-        /// "Main_Run=1", and replaces the first match with "section_strKey=2". The setting argument
-        /// is not used here.
+        /// "Main_Run=1", and replaces the first match with "section_strKey=setting".
         /// </summary>
         private string ReplaceStatusVal(List<string> lstUpdate, string section, string strKey, string setting, string filename)
         {
             string strOld = section + "_" + strKey + "=0";
             string strOld2 = section + "_" + strKey + "=1";
-            string strNewVal = section + "_" + strKey + "=2";
+            string strNewVal = section + "_" + strKey + "=" + setting;
             string retVal = string.Empty;
             for (int i = 0; i < lstUpdate.Count; i++)
             {

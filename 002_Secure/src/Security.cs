@@ -200,7 +200,7 @@ namespace Secure
                                                     return "-50000";
                                                 }
                                                 // Zero or fewer days left marks the trial expired by
-                                                // appending a Status line of "1", so later calls
+                                                // rewriting its Status line to "1", so later calls
                                                 // take the "1" branch without recalculating.
                                                 if ((Convert.ToInt32(strCompare) <= 0) && (Convert.ToInt32(strCompare) > -50000))
                                                 {

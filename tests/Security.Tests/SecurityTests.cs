@@ -45,6 +45,17 @@ namespace Security.Tests
         }
 
         [Fact]
+        public void Status_ExpiredTrialStaysExpired()
+        {
+            string strFile = NewFile();
+            m_objSecurity.Generate("Trial", "Status", "0", strFile);
+            m_objSecurity.Generate("Trial", "Date", "1/1/2020", strFile);
+            m_objSecurity.Generate("Trial", "Remain", "30", strFile);
+            Assert.Equal("false", m_objSecurity.Status("Trial", "Status", "", strFile));
+            Assert.Equal("false", m_objSecurity.Status("Trial", "Status", "", strFile));
+        }
+
+        [Fact]
         public void UpdateStatus_UpgradesTheTrial()
         {
             string strFile = NewFile();
