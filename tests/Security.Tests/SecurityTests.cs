@@ -34,23 +34,26 @@ namespace Security.Tests
             Assert.Equal("29", m_objSecurity.Status("Trial", "Status", "", strFile));
         }
 
-        [Fact]
-        public void Status_StartDateAfterTodayAnswersClockSetBack()
+        private string NewTrial(string strDate)
         {
             string strFile = NewFile();
             m_objSecurity.Generate("Trial", "Status", "0", strFile);
-            m_objSecurity.Generate("Trial", "Date", DateTime.Now.AddDays(2).ToShortDateString(), strFile);
+            m_objSecurity.Generate("Trial", "Date", strDate, strFile);
             m_objSecurity.Generate("Trial", "Remain", "30", strFile);
+            return strFile;
+        }
+
+        [Fact]
+        public void Status_StartDateAfterTodayAnswersClockSetBack()
+        {
+            string strFile = NewTrial(DateTime.Now.AddDays(2).ToShortDateString());
             Assert.Equal("-50000", m_objSecurity.Status("Trial", "Status", "", strFile));
         }
 
         [Fact]
         public void Status_ExpiredTrialStaysExpired()
         {
-            string strFile = NewFile();
-            m_objSecurity.Generate("Trial", "Status", "0", strFile);
-            m_objSecurity.Generate("Trial", "Date", "1/1/2020", strFile);
-            m_objSecurity.Generate("Trial", "Remain", "30", strFile);
+            string strFile = NewTrial("1/1/2020");
             Assert.Equal("false", m_objSecurity.Status("Trial", "Status", "", strFile));
             Assert.Equal("false", m_objSecurity.Status("Trial", "Status", "", strFile));
         }
