@@ -33,9 +33,9 @@ namespace DateTimeComparer
         bool IDates.CompareDates(out string strMonth, out string strDay, out string strYear)
         {
 
-            string lstrMonth = "";
-            string lstrDay = "";
-            string lstrYear = "";
+            string lstrMonth = "0";
+            string lstrDay = "0";
+            string lstrYear = "0";
 
             System.DateTime ldtStart = this.m_StartDate;
             // This also holds the start date, so every test on ldtEnd below compares EndDate with
@@ -126,7 +126,7 @@ namespace DateTimeComparer
                 string lstrDayDate = Convert.ToString(Convert.ToInt32(ldtStart.Day));
                 string lstrYearDate = Convert.ToString(ldtStart.Year);
                 strCompareDate = lstrMonthDate + '/' + lstrDayDate + '/' + lstrYearDate;
-                lstrDay = Convert.ToString(Microsoft.VisualBasic.DateAndTime.DateDiff(Microsoft.VisualBasic.DateInterval.Day, Convert.ToDateTime(strCompareDate), this.m_EndDate));
+                lstrDay = Convert.ToString(Microsoft.VisualBasic.DateAndTime.DateDiff(Microsoft.VisualBasic.DateInterval.Day, Convert.ToDateTime(strCompareDate, System.Globalization.CultureInfo.InvariantCulture), this.m_EndDate));
             }
             else if (this.m_EndDate.Year > ldtEnd.Year & this.m_EndDate.Month == ldtEnd.Month & this.m_EndDate.Day == ldtEnd.Day)
             {

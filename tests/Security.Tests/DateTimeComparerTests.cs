@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using DateTimeComparer;
 using Xunit;
 
@@ -24,6 +25,7 @@ namespace Security.Tests
         [InlineData("2020-11-20", "2021-02-25", "0", "3", "5")]
         [InlineData("2020-03-15", "2023-01-10", "2", "9", "26")]
         [InlineData("2020-12-31", "2021-01-01", "0", "0", "1")]
+        [InlineData("2020-05-20", "2020-03-10", "0", "0", "0")]
         public void CompareDates_GivesWholeYearsThenMonthsThenDays(string strStart, string strEnd, string strYearWanted, string strMonthWanted, string strDayWanted)
         {
             string strMonth;
@@ -32,7 +34,17 @@ namespace Security.Tests
             IDates objDates = new clsDateTime();
             objDates.StartDate = DateTime.Parse(strStart);
             objDates.EndDate = DateTime.Parse(strEnd);
-            Assert.True(objDates.CompareDates(out strMonth, out strDay, out strYear));
+            CultureInfo objCulture = CultureInfo.CurrentCulture;
+            // A day-first culture, which the counts must not depend on.
+            CultureInfo.CurrentCulture = new CultureInfo("en-GB");
+            try
+            {
+                Assert.True(objDates.CompareDates(out strMonth, out strDay, out strYear));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = objCulture;
+            }
             Assert.Equal(new[] { strYearWanted, strMonthWanted, strDayWanted }, new[] { strYear, strMonth, strDay });
         }
     }
