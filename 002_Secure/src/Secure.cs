@@ -44,8 +44,8 @@ namespace Secure
         }
 
         /// <summary>
-        /// Returns one cleartext string per line of the file. On any exception the lines read so
-        /// far are returned, so a missing file yields an empty list and the caller reports "false".
+        /// Returns one cleartext string per line of the file. On any exception an empty list is
+        /// returned, so a missing or unreadable file is left as it is and the caller reports "false".
         /// </summary>
         private List<string> ReadForStatus(string filename)
         {
@@ -69,7 +69,7 @@ namespace Secure
                     md5 = null;
                 }
             }
-            catch (Exception e) { string err = e.Message; }
+            catch (Exception e) { string err = e.Message; lstRead.Clear(); }
             return lstRead;
         }
 

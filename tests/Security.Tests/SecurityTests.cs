@@ -66,6 +66,15 @@ namespace Security.Tests
             Assert.Equal("true", m_objSecurity.UpdateStatus("Trial", "Status", "2", strFile));
             Assert.Equal("true", m_objSecurity.Status("Trial", "Status", "", strFile));
             Assert.Equal("false", m_objSecurity.UpdateStatus("Trial", "Status", "2", NewFile()));
+
+            // A line that is no entry: the file is not rewritten, so no line after it is lost.
+            string strDamaged = NewFile();
+            m_objSecurity.Generate("Trial", "Status", "0", strDamaged);
+            File.AppendAllText(strDamaged, "not an entry" + Environment.NewLine);
+            m_objSecurity.Generate("Trial", "Remain", "30", strDamaged);
+            string strBefore = File.ReadAllText(strDamaged);
+            Assert.Equal("false", m_objSecurity.UpdateStatus("Trial", "Status", "2", strDamaged));
+            Assert.Equal(strBefore, File.ReadAllText(strDamaged));
         }
 
         [Fact]
