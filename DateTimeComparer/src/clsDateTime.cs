@@ -38,9 +38,6 @@ namespace DateTimeComparer
             string lstrYear = "0";
 
             System.DateTime ldtStart = this.m_StartDate;
-            // This also holds the start date, so every test on ldtEnd below compares EndDate with
-            // StartDate.
-            System.DateTime ldtEnd = this.m_StartDate;
             string strCompareDate = null;
 
             long monthdiff = 0;
@@ -61,31 +58,31 @@ namespace DateTimeComparer
                 monthdiff = monthdiff - 1;
             // The non-short-circuit & evaluates every comparison, which is harmless here because
             // none has side effects.
-            if (this.m_EndDate.Year == ldtEnd.Year & this.m_EndDate.Month == ldtEnd.Month & this.m_EndDate.Day == ldtEnd.Day)
+            if (this.m_EndDate.Year == ldtStart.Year & this.m_EndDate.Month == ldtStart.Month & this.m_EndDate.Day == ldtStart.Day)
             {
                 lstrMonth = "0";
                 lstrDay = "0";
                 lstrYear = "0";
             }
-            else if (this.m_EndDate.Year == ldtEnd.Year & this.m_EndDate.Month == ldtEnd.Month & this.m_EndDate.Day > ldtEnd.Day)
+            else if (this.m_EndDate.Year == ldtStart.Year & this.m_EndDate.Month == ldtStart.Month & this.m_EndDate.Day > ldtStart.Day)
             {
                 lstrMonth = "0";
                 lstrDay = daydiff.ToString();
                 lstrYear = "0";
             }
-            else if (this.m_EndDate.Year == ldtEnd.Year & this.m_EndDate.Month > ldtEnd.Month & this.m_EndDate.Day == ldtEnd.Day)
+            else if (this.m_EndDate.Year == ldtStart.Year & this.m_EndDate.Month > ldtStart.Month & this.m_EndDate.Day == ldtStart.Day)
             {
                 lstrMonth = monthdiff.ToString();
                 lstrDay = "0";
                 lstrYear = "0";
             }
-            else if (this.m_EndDate.Year == ldtEnd.Year & this.m_EndDate.Month > ldtEnd.Month & this.m_EndDate.Day > ldtEnd.Day)
+            else if (this.m_EndDate.Year == ldtStart.Year & this.m_EndDate.Month > ldtStart.Month & this.m_EndDate.Day > ldtStart.Day)
             {
                 lstrMonth = monthdiff.ToString();
                 lstrDay = daydiff.ToString();
                 lstrYear = "0";
             }
-            else if (this.m_EndDate.Year == ldtEnd.Year & this.m_EndDate.Month > ldtEnd.Month & this.m_EndDate.Day < ldtEnd.Day)
+            else if (this.m_EndDate.Year == ldtStart.Year & this.m_EndDate.Month > ldtStart.Month & this.m_EndDate.Day < ldtStart.Day)
             {
                 lstrMonth = Convert.ToString(monthdiff);
                 lstrDay = CheckDays(monthdiff, this.m_EndDate, ldtStart);
@@ -94,7 +91,7 @@ namespace DateTimeComparer
             // This chain is separate from the one above, not an else branch. When both match,
             // these assignments overwrite the earlier results, so the two chains must stay in this
             // order.
-            if (this.m_EndDate.Year == ldtEnd.Year & this.m_EndDate.Month > ldtEnd.Month & this.m_EndDate.Day == ldtEnd.Day)
+            if (this.m_EndDate.Year == ldtStart.Year & this.m_EndDate.Month > ldtStart.Month & this.m_EndDate.Day == ldtStart.Day)
             {
                 lstrMonth = Convert.ToString(monthdiff);
                 lstrDay = "0";
@@ -102,9 +99,9 @@ namespace DateTimeComparer
                 if (Convert.ToInt32(lstrYear) < 0)
                     lstrYear = "0";
             }
-            else if (this.m_EndDate.Year == ldtEnd.Year & this.m_EndDate.Month > ldtEnd.Month & this.m_EndDate.Day > ldtEnd.Day)
+            else if (this.m_EndDate.Year == ldtStart.Year & this.m_EndDate.Month > ldtStart.Month & this.m_EndDate.Day > ldtStart.Day)
             {
-                System.Data.SqlTypes.SqlByte m = (System.Data.SqlTypes.SqlByte)0;
+                System.Data.SqlTypes.SqlByte m = 0;
                 long x = 0;
                 // Splits a total month count into whole years and leftover months. For example, 14
                 // gives x = 1 and m = 2.
@@ -122,13 +119,13 @@ namespace DateTimeComparer
                     lstrYear = Convert.ToString(yeardiff = yeardiff - 1);
                     lstrMonth = Convert.ToString(monthdiff);
                 }
-                string lstrMonthDate = Convert.ToString(Convert.ToInt32(this.m_EndDate.Month));
-                string lstrDayDate = Convert.ToString(Convert.ToInt32(ldtStart.Day));
+                string lstrMonthDate = Convert.ToString(this.m_EndDate.Month);
+                string lstrDayDate = Convert.ToString(ldtStart.Day);
                 string lstrYearDate = Convert.ToString(ldtStart.Year);
                 strCompareDate = lstrMonthDate + '/' + lstrDayDate + '/' + lstrYearDate;
                 lstrDay = Convert.ToString(Microsoft.VisualBasic.DateAndTime.DateDiff(Microsoft.VisualBasic.DateInterval.Day, Convert.ToDateTime(strCompareDate, System.Globalization.CultureInfo.InvariantCulture), this.m_EndDate));
             }
-            else if (this.m_EndDate.Year > ldtEnd.Year & this.m_EndDate.Month == ldtEnd.Month & this.m_EndDate.Day == ldtEnd.Day)
+            else if (this.m_EndDate.Year > ldtStart.Year & this.m_EndDate.Month == ldtStart.Month & this.m_EndDate.Day == ldtStart.Day)
             {
                 lstrMonth = "0";
                 lstrDay = "0";
@@ -136,7 +133,7 @@ namespace DateTimeComparer
                 if (Convert.ToInt32(lstrYear) < 0)
                     lstrYear = "0";
             }
-            else if (this.m_EndDate.Year > ldtEnd.Year & this.m_EndDate.Month > ldtEnd.Month & this.m_EndDate.Day == ldtEnd.Day)
+            else if (this.m_EndDate.Year > ldtStart.Year & this.m_EndDate.Month > ldtStart.Month & this.m_EndDate.Day == ldtStart.Day)
             {
                 lstrMonth = monthdiff.ToString();
                 // Keeps only the months left over after whole years. For example, 26 becomes 2.
@@ -154,9 +151,9 @@ namespace DateTimeComparer
                 if (Convert.ToInt32(lstrYear) < 0)
                     lstrYear = "0";
             }
-            else if (this.m_EndDate.Year > ldtEnd.Year & this.m_EndDate.Month < ldtEnd.Month & this.m_EndDate.Day == ldtEnd.Day)
+            else if (this.m_EndDate.Year > ldtStart.Year & this.m_EndDate.Month < ldtStart.Month & this.m_EndDate.Day == ldtStart.Day)
             {
-                System.Data.SqlTypes.SqlByte m = (System.Data.SqlTypes.SqlByte)0;
+                System.Data.SqlTypes.SqlByte m = 0;
                 long x = 0;
                 if (monthdiff >= 12)
                 {
@@ -174,7 +171,7 @@ namespace DateTimeComparer
                     lstrMonth = "0";
                 lstrDay = "0";
             }
-            else if (this.m_EndDate.Year > ldtEnd.Year & this.m_EndDate.Month > ldtEnd.Month & this.m_EndDate.Day > ldtEnd.Day)
+            else if (this.m_EndDate.Year > ldtStart.Year & this.m_EndDate.Month > ldtStart.Month & this.m_EndDate.Day > ldtStart.Day)
             {
                 lstrMonth = monthdiff.ToString();
                 if (Convert.ToInt32(lstrMonth) >= 12)
@@ -189,7 +186,7 @@ namespace DateTimeComparer
                 if (Convert.ToInt32(lstrYear) < 0)
                     lstrYear = "0";
             }
-            else if (this.m_EndDate.Year > ldtEnd.Year & this.m_EndDate.Month == ldtEnd.Month & this.m_EndDate.Day > ldtEnd.Day)
+            else if (this.m_EndDate.Year > ldtStart.Year & this.m_EndDate.Month == ldtStart.Month & this.m_EndDate.Day > ldtStart.Day)
             {
                 lstrMonth = monthdiff.ToString();
                 if (Convert.ToInt32(lstrMonth) >= 12)
@@ -205,7 +202,7 @@ namespace DateTimeComparer
                     lstrYear = "0";
             }
 
-            else if (this.m_EndDate.Year > ldtEnd.Year & this.m_EndDate.Month == ldtEnd.Month & this.m_EndDate.Day < ldtEnd.Day)
+            else if (this.m_EndDate.Year > ldtStart.Year & this.m_EndDate.Month == ldtStart.Month & this.m_EndDate.Day < ldtStart.Day)
             {
                 lstrMonth = monthdiff.ToString();
                 if (Convert.ToInt32(lstrMonth) >= 12)
@@ -218,7 +215,7 @@ namespace DateTimeComparer
                 if (Convert.ToInt32(lstrYear) < 0)
                     lstrYear = "0";
             }
-            else if (this.m_EndDate.Year > ldtEnd.Year & this.m_EndDate.Month > ldtEnd.Month & this.m_EndDate.Day < ldtEnd.Day)
+            else if (this.m_EndDate.Year > ldtStart.Year & this.m_EndDate.Month > ldtStart.Month & this.m_EndDate.Day < ldtStart.Day)
             {
                 lstrMonth = monthdiff.ToString();
                 if (Convert.ToInt32(lstrMonth) >= 12)
@@ -233,9 +230,9 @@ namespace DateTimeComparer
                 if (Convert.ToInt32(lstrYear) < 0)
                     lstrYear = "0";
             }
-            else if (this.m_EndDate.Year > ldtEnd.Year & this.m_EndDate.Month < ldtEnd.Month & this.m_EndDate.Day > ldtEnd.Day)
+            else if (this.m_EndDate.Year > ldtStart.Year & this.m_EndDate.Month < ldtStart.Month & this.m_EndDate.Day > ldtStart.Day)
             {
-                System.Data.SqlTypes.SqlByte m = (System.Data.SqlTypes.SqlByte)0;
+                System.Data.SqlTypes.SqlByte m = 0;
                 long x = 0;
                 if (monthdiff >= 12)
                 {
@@ -256,9 +253,9 @@ namespace DateTimeComparer
                 if (Convert.ToInt32(lstrYear) < 0)
                     lstrYear = "0";
             }
-            else if (this.m_EndDate.Year > ldtEnd.Year & this.m_EndDate.Month < ldtEnd.Month & this.m_EndDate.Day < ldtEnd.Day)
+            else if (this.m_EndDate.Year > ldtStart.Year & this.m_EndDate.Month < ldtStart.Month & this.m_EndDate.Day < ldtStart.Day)
             {
-                System.Data.SqlTypes.SqlByte m = (System.Data.SqlTypes.SqlByte)0;
+                System.Data.SqlTypes.SqlByte m = 0;
                 long x = 0;
                 if (monthdiff >= 12)
                 {
